@@ -121,8 +121,9 @@ namespace UnityEngine
 					break;
 				case "click":
 					Input.mousePosition = new Vector3(Number(theWords[1]), Number(theWords[2]), 0);
+					// Held for 0.1 s, as a hand clicks.
 					Input.SetMouseButton(0, true);
-					Frame();
+					for (int i = 0; i < 6; i++) Frame();
 					Input.SetMouseButton(0, false);
 					Frame();
 					break;
@@ -138,8 +139,16 @@ namespace UnityEngine
 					if (theToggle) theToggle.isOn = !theToggle.isOn;
 					break;
 				case "slide":
+					// Dragged: the button is held on the slider while its value moves.
 					Slider theSlider = Usable<Slider>(theArgument);
-					if (theSlider) theSlider.value = Number(theWords[2]);
+					if (theSlider) {
+						Input.mousePosition = theSlider.transform.position;
+						Input.SetMouseButton(0, true);
+						theSlider.value = Number(theWords[2]);
+						Frame();
+						Input.SetMouseButton(0, false);
+						Frame();
+					}
 					break;
 				case "show":
 					Show(theArgument);
