@@ -14,17 +14,13 @@ namespace UnityEngine
 
 		public static implicit operator bool (Object theObject) => theObject is not null && !theObject.isDestroyed;
 
+		// Removes a component from its object.
 		public static void Destroy (Object theObject)
 		{
-			if (theObject is Component theComponent) {
-				theComponent.gameObject.components.Remove(theComponent);
-				(theComponent as MonoBehaviour)?.StopAllCoroutines();
-				theComponent.isDestroyed = true;
-			} else if (theObject is GameObject theGameObject) {
-				theGameObject.SetActive(false);
-				theGameObject.isDestroyed = true;
-				theGameObject.transform.SetParent(null);
-			}
+			var theComponent = (Component)theObject;
+			theComponent.gameObject.components.Remove(theComponent);
+			(theComponent as MonoBehaviour)?.StopAllCoroutines();
+			theComponent.isDestroyed = true;
 		}
 
 		public static GameObject Instantiate (GameObject theOriginal, Vector3 thePosition, Quaternion theRotation, Transform theParent)
@@ -121,7 +117,7 @@ namespace UnityEngine
 
 		public bool activeSelf => isActive;
 
-		public bool activeInHierarchy => isActive && !isDestroyed
+		public bool activeInHierarchy => isActive
 			&& (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		public void SetActive (bool theValue)
@@ -203,7 +199,7 @@ namespace UnityEngine
 			itsParent = theParent;
 			if (theParent != null) {
 				theParent.children.Add(this);
-			} else if (!gameObject.isDestroyed) {
+			} else {
 				Player.roots.Add(gameObject);
 			}
 		}
