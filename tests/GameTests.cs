@@ -341,7 +341,7 @@ public class GameTests : IDisposable
 		Assert.Equal(0, theManager.LinearToPosition(0));
 		Assert.Equal(500, theManager.LinearToPosition(0.0904988f));
 		Load();
-		Assert.Equal(1000, theManager.RefVolumePosition());
+		Assert.Equal(1000, Get("Setting").GetComponent<AudioVolumeManager>().RefVolumePosition());
 		Assert.Equal(1, AudioListener.volume);
 	}
 

@@ -1,5 +1,4 @@
 // Stand-in for Unity: textures, sprites, renderers, the camera and 2D colliders.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -51,32 +50,10 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public static Camera main => Find<Camera>();
+		public static Camera main => Player.Find<Camera>(theCamera => true);
 
 		// The screen and the world share one coordinate space.
 		public Vector3 ScreenToWorldPoint (Vector3 thePosition) => thePosition;
-
-		internal static T Find<T> (System.Predicate<T> theTest = null) where T : Behaviour
-		{
-			foreach (GameObject theRoot in Player.roots) {
-				T theFound = Find(theRoot.transform, theTest);
-				if (theFound) return theFound;
-			}
-			return null;
-		}
-
-		static T Find<T> (Transform theTransform, System.Predicate<T> theTest) where T : Behaviour
-		{
-			if (!theTransform.gameObject.activeInHierarchy) return null;
-			foreach (Component theComponent in theTransform.gameObject.components) {
-				if (theComponent is T theFound && theFound.enabled && (theTest == null || theTest(theFound))) return theFound;
-			}
-			foreach (Transform theChild in theTransform.children) {
-				T theFound = Find(theChild, theTest);
-				if (theFound) return theFound;
-			}
-			return null;
-		}
 	}
 
 	public class Collider2D : Behaviour { }
@@ -95,6 +72,6 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
-		public static Collider2D OverlapPoint (Vector2 thePoint) => Camera.Find<BoxCollider2D>(theBox => theBox.Holds(thePoint));
+		public static Collider2D OverlapPoint (Vector2 thePoint) => Player.Find<BoxCollider2D>(theBox => theBox.Holds(thePoint));
 	}
 }

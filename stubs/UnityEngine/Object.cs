@@ -124,7 +124,7 @@ namespace UnityEngine
 		{
 			if (isActive == theValue) return;
 			if (!theValue) {
-				foreach (MonoBehaviour theBehaviour in Player.Behaviours(this, false)) {
+				foreach (MonoBehaviour theBehaviour in Player.Components<MonoBehaviour>(this, false)) {
 					theBehaviour.StopAllCoroutines();
 				}
 			}

@@ -52,17 +52,28 @@ namespace UnityEngine
 			}
 		}
 
-		internal static List<MonoBehaviour> Behaviours (GameObject theObject, bool isActiveOnly)
+		// The components of type T in the tree, parents first; isActiveOnly skips inactive objects.
+		internal static List<T> Components<T> (GameObject theObject, bool isActiveOnly)
 		{
-			var theList = new List<MonoBehaviour>();
+			var theList = new List<T>();
 			if (isActiveOnly && !theObject.activeInHierarchy) return theList;
 			foreach (Component theComponent in theObject.components) {
-				if (theComponent is MonoBehaviour theBehaviour) theList.Add(theBehaviour);
+				if (theComponent is T theFound) theList.Add(theFound);
 			}
 			foreach (Transform theChild in theObject.transform.children) {
-				theList.AddRange(Behaviours(theChild.gameObject, isActiveOnly));
+				theList.AddRange(Components<T>(theChild.gameObject, isActiveOnly));
 			}
 			return theList;
+		}
+
+		// The first enabled T on an active object that passes the test.
+		internal static T Find<T> (Predicate<T> theTest) where T : Behaviour
+		{
+			foreach (GameObject theRoot in roots) {
+				T theFound = Components<T>(theRoot, true).Find(theBehaviour => theBehaviour.enabled && theTest(theBehaviour));
+				if (theFound) return theFound;
+			}
+			return null;
 		}
 
 		static void Call (MonoBehaviour theBehaviour, string theMethodName)
@@ -83,7 +94,7 @@ namespace UnityEngine
 			Time.frameCount++;
 			var theBehaviours = new List<MonoBehaviour>();
 			foreach (GameObject theRoot in roots.ToArray()) {
-				theBehaviours.AddRange(Behaviours(theRoot, true));
+				theBehaviours.AddRange(Components<MonoBehaviour>(theRoot, true));
 			}
 			foreach (MonoBehaviour theBehaviour in theBehaviours) {
 				if (!theBehaviour.isStarted && theBehaviour.isAwake && IsRunning(theBehaviour)) {
