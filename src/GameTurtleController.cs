@@ -40,6 +40,7 @@ using UnityEngine;
 	private bool itsDeadendFlag;               // 目の前が移動不可
 	private bool itsMoveFlag;      // 移動中：返すとき、同じ場所で出直す
 	private bool itsHitFlag;      // 当てられた：返すとき、何もない同じ場所
+	private bool itsFlipFlag;     // めくり動作中：当てられたら FlipDone から出る
 
 	private static Sprite[] itsTurtleSprite;
 	private static Sprite[] itsNumberSprite;
@@ -210,9 +211,11 @@ using UnityEngine;
 				break;
 
 			case enumTurtlePhase.HIT:
-				StartCoroutine("HitSequence", true);
+				// A turtle hit while its own flip still turned is the first of the pair.
+				StartCoroutine("HitSequence", !itsFlipFlag);
 				break;
 		}
+		itsFlipFlag = false;
 	}
 	//--------------------
 
@@ -229,6 +232,7 @@ using UnityEngine;
 					// A turtle whose pair was already hit goes straight to HIT and exits after its
 					// flip animation.
 					itsPhase = itsHitFlag ? enumTurtlePhase.HIT : enumTurtlePhase.FLIP;
+					itsFlipFlag = !itsHitFlag;
 					itsMotor.Flip();
 				}
 			} else {
@@ -247,7 +251,9 @@ using UnityEngine;
 		if (itsPhase == enumTurtlePhase.FLIP) {
 			StopAllCoroutines();
 			itsPhase = enumTurtlePhase.HIT;
-			StartCoroutine("HitSequence", false);
+			if (!itsFlipFlag) {
+				StartCoroutine("HitSequence", false);
+			}
 		}
 	}
 

@@ -203,12 +203,16 @@ public class GameTests : IDisposable
 			isEffectShown |= Get("GameField/ExitEffects/ExitEffect_1").GetComponent<SpriteRenderer>().enabled;
 		}
 		Assert.True(isEffectShown);
-		Assert.Contains("audio: one shot Hit", itsOutput.ToString());
+		// One hit sound a pair, though the second click came while the first turtle still turned.
+		Assert.Single(itsOutput.ToString().Split('\n'), theLine => theLine.StartsWith("audio: one shot Hit"));
 		Assert.Equal(new Vector3(-4, -2.5f, 0), Turtle(0).position);
 		Assert.Equal(new Vector3(13, -2.5f, 0), Turtle(1).position);
 		Assert.True(Get("UI/AbortNote").activeSelf);
-		// Below three turtles the abort note hides.
-		MatchPairs(1, 13);
+		// A pair whose first turtle had finished turning; below three turtles the abort note hides.
+		Click(Turtle(2));
+		Run("wait 0.5");
+		Click(Turtle(3));
+		MatchPairs(2, 13);
 		Run("wait 1.2");
 		Assert.False(Get("UI/AbortNote").activeSelf);
 	}

@@ -132,9 +132,8 @@ namespace UnityEngine
 					break;
 				case "click":
 					Input.mousePosition = new Vector3(Number(theWords[1]), Number(theWords[2]), 0);
-					// Held for 0.1 s, as a hand clicks.
 					Input.SetMouseButton(0, true);
-					for (int i = 0; i < 6; i++) Frame();
+					Frame();
 					Input.SetMouseButton(0, false);
 					Frame();
 					break;
