@@ -87,6 +87,11 @@ public class AudioVolumeSettingSd : MonoBehaviour
 			yield return null;
 		}
 		yield return new WaitForSeconds(0.1f);
+		if (itsTargetPosition != itsCurrentPosition) {
+			// Moved again during the pause: the sequence goes on toward the new value.
+			StartCoroutine("AudioTestSequence");
+			yield break;
+		}
 		// Saved once per drag, not on every step.
 		itsAudioVolumeManager.SavePrefs();
 		isAudioTestOn = false;
