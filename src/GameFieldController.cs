@@ -76,7 +76,7 @@ public class GameFieldController : MonoBehaviour {
 			theExitEffect[i] = theExitEffectObject.GetComponent<ExitEffectAction>();
 		}
 
-		GameTurtleController.SetupTurtles(theExitEffect, new Predicate<int>(TurtleClicked), new Func<int, int, int>(MoveTest), new Action<int>(MoveEnd), new Action<int>(FlipEnd), new Action<int>(TurtleExit));
+		GameTurtleController.SetupTurtles(theExitEffect, TurtleClicked, MoveTest, MoveEnd, FlipEnd, TurtleExit);
 
 		Transform theTurtleParent = theMyTransform.Find("Turtles");
 		GameObject theTurtleObject;
