@@ -285,16 +285,16 @@ using UnityEngine;
 		GetComponent<MouseClickReceiver>().SetDelegate(MouseClicked, null, null, null);
 
 		Transform theMyTransform = transform;
-		Transform theReverseTurret = theMyTransform.Find("HeadTurret");
+		Transform theHeadTurret = theMyTransform.Find("HeadTurret");
 
 		theMyTransform.Find("ShellU").GetComponent<SpriteRenderer>().sprite = itsTurtleSprite[0];
 		theMyTransform.Find("ShellD").GetComponent<SpriteRenderer>().sprite = itsTurtleSprite[1];
-		theReverseTurret.Find("HeadBase").Find("Head").GetComponent<SpriteRenderer>().sprite = itsTurtleSprite[2];
+		theHeadTurret.Find("HeadBase").Find("Head").GetComponent<SpriteRenderer>().sprite = itsTurtleSprite[2];
 		theMyTransform.Find("FootBaseFL").Find("FootHingeFL").Find("FootFL").GetComponent<SpriteRenderer>().sprite = itsTurtleSprite[3];
 		theMyTransform.Find("FootBaseFR").Find("FootHingeFR").Find("FootFR").GetComponent<SpriteRenderer>().sprite = itsTurtleSprite[3];
 		theMyTransform.Find("FootBaseRL").Find("FootHingeRL").Find("FootRL").GetComponent<SpriteRenderer>().sprite = itsTurtleSprite[3];
 		theMyTransform.Find("FootBaseRR").Find("FootHingeRR").Find("FootRR").GetComponent<SpriteRenderer>().sprite = itsTurtleSprite[3];
-		theReverseTurret.Find("TailBase").Find("Tail").GetComponent<SpriteRenderer>().sprite = itsTurtleSprite[4];
+		theHeadTurret.Find("TailBase").Find("Tail").GetComponent<SpriteRenderer>().sprite = itsTurtleSprite[4];
 
 		SpriteRenderer theNumberRenderer = theMyTransform.Find("Number").GetComponent<SpriteRenderer>();
 		// Two turtles per number; even ids get a dark red tint, odd ids a dark green one.

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class SettingSpriteSetup : MonoBehaviour
 {
 	void Awake () {
-		Sprite[] isButtons = DialogSpriteProvider.GetButtons();
+		Sprite[] theButtons = DialogSpriteProvider.GetButtons();
 		Sprite[] theLabels = DialogSpriteProvider.GetUiLabel();
 		Sprite[] theFrames = DialogSpriteProvider.GetFrame();
 
@@ -23,7 +23,7 @@ public class SettingSpriteSetup : MonoBehaviour
 		//  EasyMode --------
 		pEasyMode.GetComponent<Image>().sprite = theFrames[0];
 		pEasyMode.Find("EasyModeHelp").GetComponent<Image>().sprite = DialogSpriteProvider.GetEasyModeHelp();
-		UiSpriteUtil.SetupButtonS(pEasyMode.Find("CloseButton"), isButtons, 0);
+		UiSpriteUtil.SetupButtonS(pEasyMode.Find("CloseButton"), theButtons, 0);
 		// Toggles get check-box sprites here but toggle sprites in the window-size window.
 		UiSpriteUtil.SetupTogglesT(pEasyMode, DialogSpriteProvider.GetCheckBox());
 
@@ -31,11 +31,11 @@ public class SettingSpriteSetup : MonoBehaviour
 		pAudio.GetComponent<Image>().sprite = theFrames[0];
 		pAudio.Find("AudioLabel").GetComponent<Image>().sprite = theLabels[0];
 		UiSpriteUtil.SetupSliderT(pAudio.Find("AudioVolumeSlider"), DialogSpriteProvider.GetSlider());
-		UiSpriteUtil.SetupButtonS(pAudio.Find("CloseButton"), isButtons, 0);
+		UiSpriteUtil.SetupButtonS(pAudio.Find("CloseButton"), theButtons, 0);
 		//  WindowSize -----------
 		pWinSize.GetComponent<Image>().sprite = theFrames[0];
 		pWinSize.Find("WinSizeLabel").GetComponent<Image>().sprite = theLabels[1];
-		UiSpriteUtil.SetupButtonS(pWinSize.Find("CloseButton"), isButtons, 0);
+		UiSpriteUtil.SetupButtonS(pWinSize.Find("CloseButton"), theButtons, 0);
 		UiSpriteUtil.SetupTogglesT(pWinSize, DialogSpriteProvider.GetToggle());
 
 		Destroy(this);
