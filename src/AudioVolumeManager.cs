@@ -37,8 +37,7 @@ public class AudioVolumeManager : MonoBehaviour
 	/// </summary>
 	public int LinearToPosition (float theLinearPosition)
 	{
-		int thePosition = Mathf.RoundToInt(Mathf.Log(theLinearPosition * 100f + 1, 101) * 1000);
-		return thePosition;
+		return Mathf.RoundToInt(Mathf.Log(theLinearPosition * 100f + 1, 101) * 1000);
 	}
 
 	public int RefVolumePosition ()

@@ -125,9 +125,7 @@ public class GameTurtleMotor : MonoBehaviour
             float   theMoveDistance=theDisplacement.magnitude;
             //移動動作あり
             if( 0.05f<theMoveDistance )
-            {   //移動方向
-                Vector3 theMoveDirection=theDisplacement.normalized;
-                //移動単位の割り出し
+            {   //移動単位の割り出し
                 int     theMoveStep=Mathf.Max( Mathf.RoundToInt( theMoveDistance*4+0.25f ),1 );
                 //ステップ
                 for( int theStep=theMoveStep ; 0<theStep ; theStep-- )

@@ -54,7 +54,7 @@ public class HelpManager : MonoBehaviour
 	{
 		// The strip starts 470 units up; at 960 per second the slide takes about half a second.
 		float theTabsPosY = 470f;
-		Vector3 theTabsPos = new Vector3(0, 470, 0);
+		Vector3 theTabsPos = new Vector3(0, theTabsPosY, 0);
 		itsTabs.localPosition = theTabsPos;
 		itsPanel.SetActive(true);
 		yield return new WaitForSeconds(0.25f);
