@@ -47,7 +47,7 @@ public static class BitArreyUtil
 	}
 
 	/// <summary>
-	/// Reads the same big-endian layout back, so GetInt of that example returns 5.
+	/// Reads back the big-endian layout that SetInt writes.
 	/// </summary>
 	public static int GetInt (byte[] theByteArrey, int thePosition, int theLength)
 	{	int theValue = 0;

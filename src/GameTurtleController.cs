@@ -150,7 +150,7 @@ using UnityEngine;
 
 	#region ----- event
 	//-----
-	// GameTurtleMotor:itsDelegateMotorDone から
+	// GameTurtleMotor:itsActionEndSignal から
 	private void MotorDone()
 	{
 		switch (itsPhase) {
@@ -202,7 +202,7 @@ using UnityEngine;
 		}
 	}
 
-	// GameTurtleMotor:itsDelegateFlipDone から
+	// GameTurtleMotor:itsFlipEndSignal から
 	private void FlipDone()
 	{
 		switch (itsPhase) {

@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 
 /// <summary>
-/// Animated robot piece on a 10-wide grid; Setup must run before any other call, since it fills the
+/// Animated turtle on the 10x10 field; Setup must run before any other call, since it fills the
 /// transform, motor arrays and end callbacks.
 /// </summary>
 public class GameTurtleMotor : MonoBehaviour
