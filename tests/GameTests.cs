@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Each job through the scene that example/ builds, driven by the stand-in player's commands.
+// Each thing the game does, through the scene of example/, driven by the stand-in player's commands.
 public class GameTests : IDisposable
 {
 	readonly string itsFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
